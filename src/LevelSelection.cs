@@ -1,0 +1,148 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// Level grid: children of Levels are level buttons in order, and child 1 of each button is its
+/// lock overlay.
+/// </summary>
+public class LevelSelection : MonoBehaviour
+{
+    private int lastno;
+    public GameObject Levels;
+    public GameObject Loading;
+    [Header("Last Prefab To Active")]
+    public GameObject _Back;
+    int selectedIndex=0;
+    [Header("Coins Text")]
+    public Text Coins_Text;
+    
+    [Space]
+
+
+    private Sprite NormelImg;
+
+    public GameObject[] levelObjects;
+
+    void Start()
+    {
+        
+        Coins_Text.text = PlayerPrefs.GetInt("Coins").ToString();
+        lastno = 0;
+        // UnlockLevels counts unlocked levels; 0 means never saved, so it is stored as 1 to keep
+        // level 1 open.
+        int tempt = PlayerPrefs.GetInt("UnlockLevels");
+        NormelImg = Levels.transform.GetChild(0).gameObject.GetComponent<Image>().sprite;
+
+        if (tempt == 0)
+        {
+            tempt = 1;
+            PlayerPrefs.SetInt("UnlockLevels", 1);
+        }
+
+        // Hides the lock overlay on the first tempt buttons; tempt above the child count would
+        // throw.
+        for (int i = 0; i < tempt; i++)
+        {
+            Levels.transform.GetChild(i).transform.GetChild(1).gameObject.SetActive(false);
+        }
+    }
+
+    /// <summary>
+    /// Steps back through the level pages, wrapping from the first to the last.
+    /// </summary>
+    public void OnPrevious()
+    {
+
+        if (selectedIndex == 0)
+        {
+            selectedIndex = levelObjects.Length - 1;
+
+            levelObjects[0].gameObject.SetActive(false);
+            levelObjects[selectedIndex].gameObject.SetActive(true);
+        }
+        else
+        {
+
+            levelObjects[selectedIndex].gameObject.SetActive(false);
+            selectedIndex--;
+            levelObjects[selectedIndex].gameObject.SetActive(true);
+
+        }
+    }
+
+    /// <summary>
+    /// no is 1-based; a button counts as unlocked while its lock overlay is inactive.
+    /// </summary>
+    public void OnLevelSelect(int no)
+    {
+        if (!Levels.transform.GetChild(no - 1).transform.GetChild(1).gameObject.activeInHierarchy)
+        {
+            // lastno is 1-based, so it is turned into a child index before its highlight is
+            // cleared; 0 already points at the first child.
+            if (lastno != 0)
+            {
+                lastno -= 1;
+            }
+
+            Levels.transform.GetChild(lastno).gameObject.GetComponent<Image>().color = Color.white;
+            Levels.transform.GetChild(no - 1).gameObject.GetComponent<Image>().color = Color.gray;
+            
+            lastno = no;
+          
+            // OnPlay loads the scene before the ad call, so the ad is requested while the scene is
+            // switching.
+            OnPlay();
+            if (PlayerPrefs.GetString("DevelopmentMode") == "false")
+            {
+                AdsManager.Instance.showInterstatial();
+
+            }
+        }
+    }
+
+    /// <summary>
+    /// lastno 0 means nothing was selected, so no level is loaded.
+    /// </summary>
+    public void OnPlay()
+    {
+        if (lastno != 0)
+        {
+
+            
+            Loading.SetActive(true);
+
+            PlayerPrefs.SetInt("Mode", 1);
+            PlayerPrefs.SetInt("LevelNo", lastno);
+            SceneManager.LoadScene("GamePlay-Career");
+        }
+
+    }
+
+    public void OnBack()
+    {
+        _Back.SetActive(true);
+        transform.parent.gameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// Steps forward through the level pages, wrapping from the last to the first.
+    /// </summary>
+    public void OnNext()
+    {
+        
+
+        if (selectedIndex < levelObjects.Length - 1)
+        {
+            selectedIndex++;
+            levelObjects[selectedIndex-1].gameObject.SetActive(false);
+            levelObjects[selectedIndex].gameObject.SetActive(true);
+        }
+        else
+        {
+            levelObjects[selectedIndex].gameObject.SetActive(false);
+            levelObjects[0].gameObject.SetActive(true);
+            selectedIndex =0;
+        }
+    }
+}
