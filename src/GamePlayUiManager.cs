@@ -38,6 +38,7 @@ public class GamePlayUiManager : MonoBehaviour
 		
 		if (PlayerPrefs.GetString("DevelopmentMode") == "false")
 		{
+			SoundManager.Instance.StopMainMenuSound();
 			SoundManager.Instance.StartGamePlaySound();
 		}
 	}
@@ -131,6 +132,10 @@ public class GamePlayUiManager : MonoBehaviour
 	}
 	public void onWatchVideo()
 	{
+		if (!AdsManager.Instance.showRewardedVideo())
+		{
+			rewardedNotAvailableDlg.SetActive(true);
+		}
 	}
 	
 }

@@ -41,12 +41,17 @@ public class SoundManager : MonoBehaviour
    }
    private void Start()
   {
+      // A manager that starts while one is already kept (back at the menu from a level) destroys
+      // its own object, so the kept one goes on playing and the sliders reach it.
+      if (Instance != null)
+      {
+          Destroy(this.gameObject);
+          return;
+      }
       // Instance is only assigned in Start, which runs after every Awake, so another script
-      // calling Instance from its own Awake gets null; the last SoundManager to start overwrites
-      // it.
+      // calling Instance from its own Awake gets null.
       Instance = this;
-      // Keeps the music playing across scene loads; nothing here destroys a second copy, so each
-      // scene holding one adds another persistent manager.
+      // Keeps the music playing across scene loads.
       DontDestroyOnLoad(this.gameObject);
   }
 
