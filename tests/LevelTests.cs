@@ -61,4 +61,86 @@ public class LevelTests : Play
 		Program.Do("Music_Slider 0.4");
 		Assert.Equal(0.4f, manager.GetComponent<AudioSource>().volume);
 	}
+
+	[Fact]
+	public void PauseHoldsTheTimerAndResumeGoesOn()
+	{
+		EnterLevel();
+		Program.Do("wait 50");
+		Program.Do("GamePlayUiManager.OnPause");
+		Assert.True(Active("pauseDlg"));
+		Assert.Equal(0, Time.timeScale);
+		Assert.Contains("SoundManager plays button_click once", Out.ToString());
+		Program.Do("wait 200");
+		Assert.False(Active("timeUpDlg"));
+		Program.Do("GamePlayUiManager.OnResume");
+		Assert.False(Active("pauseDlg"));
+		Assert.Equal(1, Time.timeScale);
+		Program.Do("wait 50");
+		Assert.True(Active("timeUpDlg"));
+	}
+
+	[Theory]
+	[InlineData("LevelCompleteDlg", "levelCompleteDlg")]
+	[InlineData("LevelFailedDlg", "levelFailedDlg")]
+	public void LevelEndDialogFreezesTimeAndStopsTheTimer(string handler, string dialog)
+	{
+		Program.Start("GamePlay");
+		Program.Do("GamePlayUiManager." + handler);
+		Assert.True(Active(dialog));
+		Assert.Equal(0, Time.timeScale);
+		Time.timeScale = 1;
+		Program.Do("wait 100");
+		Assert.False(Active("timeUpDlg"));
+	}
+
+	[Fact]
+	public void RestartAndNextLoadGamePlayAfresh()
+	{
+		EnterLevel();
+		GamePlayUiManager.Instance.onRestart();
+		Assert.True(Active("Loading"));
+		Program.Do("wait 0");
+		Assert.Equal("GamePlay", SceneManager.GetActiveScene().name);
+		Program.Do("GamePlayUiManager.OnPause");
+		GamePlayUiManager.Instance.onNext();
+		Assert.True(Active("Loading"));
+		Program.Do("wait 0");
+		Assert.Equal(2, Regex.Matches(Out.ToString(), "scene GamePlay loaded").Count);
+		Assert.False(Active("pauseDlg"));
+		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(3, Regex.Matches(Out.ToString(), "plays button_click once").Count);
+	}
+
+	[Fact]
+	public void SoundManagerIsKeptWithItsVolumesAndWritesTheFlag()
+	{
+		Program.Start("MainMenu");
+		Assert.Equal("false", PlayerPrefs.GetString("DevelopmentMode"));
+		var manager = GameObject.Find("SoundManager");
+		Program.Do("MyMenu.OnPlay");
+		Program.Do("LevelSelection.OnLevelSelect 1");
+		Assert.Same(manager, GameObject.Find("SoundManager"));
+		Assert.Equal(0.7f, manager.GetComponent<AudioSource>().volume);
+		Assert.Equal(0.3f, Find<AudioSource>("GamePlay_Sound").volume);
+	}
+
+	[Fact]
+	public void DevelopmentModePlaysNoMusicAndRequestsNoAd()
+	{
+		Program.Start("GamePlay");
+		var release = SceneManager.scenes["MainMenu"];
+		SceneManager.scenes["MainMenu"] = () =>
+		{
+			release();
+			Find<SoundManager>("SoundManager").DevelopmentMode = true;
+		};
+		Program.Do("GamePlayUiManager.onHome");
+		Program.Do("MyMenu.OnExit");
+		Program.Do("MyMenu.OnPlay");
+		Program.Do("LevelSelection.OnLevelSelect 1");
+		Assert.Equal("GamePlay-Career", SceneManager.GetActiveScene().name);
+		Assert.DoesNotContain("_song", Out.ToString());
+		Assert.DoesNotContain("interstitial", Out.ToString());
+	}
 }

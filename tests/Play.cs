@@ -7,7 +7,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Starts each test with the engine fresh: no prefs, no objects, no script instances, time running.
+/// Starts each test with the engine fresh: no prefs, no objects, no script instances, time running,
+/// and what the stand-in reports in Out.
 /// </summary>
 public abstract class Play
 {
@@ -24,8 +25,10 @@ public abstract class Play
 		GamePlayUiManager.Instance = null;
 		TimeScript.Instance = null;
 		Time.timeScale = 1;
+		Engine.quit = false;
 		Console.SetOut(Out);
 	}
 
 	protected static bool Active(string name) => GameObject.Find(name) != null;
+	protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 }
