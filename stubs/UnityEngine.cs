@@ -56,9 +56,8 @@ namespace UnityEngine
 		{
 			pending = null;
 			loading = null;
-			foreach (var g in Objects.Where(g => g.transform.parent == null && !g.kept))
-				g.destroyed = true;
-			Objects.RemoveAll(g => !g.alive);
+			foreach (var g in Objects.Where(g => g.transform.parent == null && !g.kept).ToList())
+				Object.Destroy(g);
 			int first = Objects.Count;
 			SceneManager.scenes[name]();
 			scene = name;
