@@ -97,15 +97,11 @@ public class GamePlayUiManager : MonoBehaviour
 		}
 
 		levelLoader.LoadScene("MainMenu");
-		// The synchronous load runs right after the async one starts, so this frame's load decides
-		// the switch.
-		SceneManager.LoadScene("MainMenu");
 	}
 	public void onRestart()
 	{
 		SoundManager.Instance.ButtonSound();
 		levelLoader.LoadScene("GamePlay");
-		SceneManager.LoadScene("GamePlay");
 	}
 
 	public void onNext()
@@ -116,7 +112,6 @@ public class GamePlayUiManager : MonoBehaviour
 		}
 
 		levelLoader.LoadScene("GamePlay");
-		SceneManager.LoadScene("GamePlay");
 	}
 
 

@@ -29,6 +29,9 @@ public class SoundManager : MonoBehaviour
    /// </summary>
    private void Awake()
    {
+      // Registered in Awake, so a menu whose Start runs before this Start still finds it.
+      if (Instance == null)
+        Instance = this;
       //This is how we access the AUDIO SOURCE component.
   audio_source = GetComponent<AudioSource>();
 
@@ -43,14 +46,11 @@ public class SoundManager : MonoBehaviour
   {
       // A manager that starts while one is already kept (back at the menu from a level) destroys
       // its own object, so the kept one goes on playing and the sliders reach it.
-      if (Instance != null)
+      if (Instance != this)
       {
           Destroy(this.gameObject);
           return;
       }
-      // Instance is only assigned in Start, which runs after every Awake, so another script
-      // calling Instance from its own Awake gets null.
-      Instance = this;
       // Keeps the music playing across scene loads.
       DontDestroyOnLoad(this.gameObject);
   }

@@ -1,6 +1,7 @@
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 public class LevelTests : Play
@@ -48,11 +49,13 @@ public class LevelTests : Play
 	public void HomeLoadsTheMenuWithOneSoundManager()
 	{
 		EnterLevel();
-		GamePlayUiManager.Instance.onHome();
+		Program.Do("GamePlayUiManager.onHome");
 		Assert.True(Active("Loading"));
 		Assert.Contains("SoundManager plays button_click once", Out.ToString());
 		Assert.Contains("GamePlay_Sound stops", Out.ToString());
 		Program.Do("wait 0");
+		Assert.Equal("33%", Find<Text>("Percent").text);
+		Program.Do("wait 1");
 		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
 		Assert.Equal(2, Regex.Matches(Out.ToString(), "SoundManager plays menu_song").Count);
 		var manager = Assert.Single(Engine.Objects, g => g.name == "SoundManager");
@@ -98,14 +101,14 @@ public class LevelTests : Play
 	public void RestartAndNextLoadGamePlayAfresh()
 	{
 		EnterLevel();
-		GamePlayUiManager.Instance.onRestart();
+		Program.Do("GamePlayUiManager.onRestart");
 		Assert.True(Active("Loading"));
-		Program.Do("wait 0");
+		Program.Do("wait 1");
 		Assert.Equal("GamePlay", SceneManager.GetActiveScene().name);
 		Program.Do("GamePlayUiManager.OnPause");
-		GamePlayUiManager.Instance.onNext();
+		Program.Do("GamePlayUiManager.onNext");
 		Assert.True(Active("Loading"));
-		Program.Do("wait 0");
+		Program.Do("wait 1");
 		Assert.Equal(2, Regex.Matches(Out.ToString(), "scene GamePlay loaded").Count);
 		Assert.False(Active("pauseDlg"));
 		Assert.Equal(1, Time.timeScale);
@@ -136,6 +139,7 @@ public class LevelTests : Play
 			Find<SoundManager>("SoundManager").DevelopmentMode = true;
 		};
 		Program.Do("GamePlayUiManager.onHome");
+		Program.Do("wait 1");
 		Program.Do("MyMenu.OnExit");
 		Program.Do("MyMenu.OnPlay");
 		Program.Do("LevelSelection.OnLevelSelect 1");

@@ -1,5 +1,6 @@
 using System.Text.RegularExpressions;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -17,6 +18,23 @@ public class MenuTests : Play
 		Assert.Equal(0.3f, menu.SoundFX.value);
 		Assert.Equal(0.3f, Find<AudioSource>("GamePlay_Sound").volume);
 		Assert.Contains("SoundManager plays menu_song at volume 0.7", Out.ToString());
+	}
+
+	[Fact]
+	public void MenuStartingBeforeTheSoundManagerStillPlaysTheSong()
+	{
+		Program.Start("GamePlay");
+		var build = SceneManager.scenes["MainMenu"];
+		SceneManager.scenes["MainMenu"] = () =>
+		{
+			build();
+			var sound = GameObject.Find("SoundManager");
+			Engine.Objects.Remove(sound);
+			Engine.Objects.Add(sound);
+		};
+		Program.Do("GamePlayUiManager.onHome");
+		Program.Do("wait 1");
+		Assert.Contains("SoundManager plays menu_song", Out.ToString());
 	}
 
 	[Theory]
@@ -64,6 +82,7 @@ public class MenuTests : Play
 		Program.Do("MyMenu.OnPlay");
 		Program.Do("LevelSelection.OnLevelSelect 1");
 		Program.Do("GamePlayUiManager.onHome");
+		Program.Do("wait 1");
 		var menu = (MyMenu)UnityEngine.Object.FindObjectOfType(typeof(MyMenu));
 		Assert.Equal(0.5f, menu.Music.value);
 		Assert.Equal(0.2f, menu.SoundFX.value);
