@@ -321,12 +321,8 @@ namespace UnityEngine.SceneManagement
 		/// <summary>Scene name to the code that builds it, as Unity's build settings list scenes.</summary>
 		public static readonly Dictionary<string, Action> scenes = new();
 
-		/// <summary>Takes effect at the start of the next frame, and wins over a pending async load.</summary>
-		public static void LoadScene(string name)
-		{
-			Engine.pending = name;
-			Engine.loading = null;
-		}
+		/// <summary>Takes effect at the start of the next frame.</summary>
+		public static void LoadScene(string name) => Engine.pending = name;
 
 		public static AsyncOperation LoadSceneAsync(string name) => Engine.loading = new AsyncOperation { scene = name };
 
