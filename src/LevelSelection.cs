@@ -20,7 +20,7 @@ public class LevelSelection : MonoBehaviour
     [Space]
 
 
-    private Sprite NormelImg;
+    private Sprite NormalImg;
 
     public GameObject[] levelObjects;
 
@@ -31,18 +31,18 @@ public class LevelSelection : MonoBehaviour
         lastno = 0;
         // UnlockLevels counts unlocked levels; 0 means never saved, so it is stored as 1 to keep
         // level 1 open.
-        int tempt = PlayerPrefs.GetInt("UnlockLevels");
-        NormelImg = Levels.transform.GetChild(0).gameObject.GetComponent<Image>().sprite;
+        int unlockedLevels = PlayerPrefs.GetInt("UnlockLevels");
+        NormalImg = Levels.transform.GetChild(0).gameObject.GetComponent<Image>().sprite;
 
-        if (tempt == 0)
+        if (unlockedLevels == 0)
         {
-            tempt = 1;
+            unlockedLevels = 1;
             PlayerPrefs.SetInt("UnlockLevels", 1);
         }
 
-        // Hides the lock overlay on the first tempt buttons; tempt above the child count would
-        // throw.
-        for (int i = 0; i < tempt; i++)
+        // Hides the lock overlay on the first unlockedLevels buttons; more unlocked levels than
+        // buttons would throw.
+        for (int i = 0; i < unlockedLevels; i++)
         {
             Levels.transform.GetChild(i).transform.GetChild(1).gameObject.SetActive(false);
         }

@@ -98,19 +98,19 @@ public class SoundManager : MonoBehaviour
    /********************************************************************************/
    //This function will set the Gameplay_Audio_Source and save to player settings.
    /********************************************************************************/
-  public void SetGameplayVolume(float temp)
+  public void SetGameplayVolume(float volume)
   {
       // Unity clamps AudioSource.volume to 0..1, but the unclamped value is what gets saved.
-      GamePlay_audio_source.volume = temp;
-      PlayerPrefs.SetFloat("GamePlay_Volume",temp);
+      GamePlay_audio_source.volume = volume;
+      PlayerPrefs.SetFloat("GamePlay_Volume",volume);
   }
    /********************************************************************************/
   //This function will set the MainMenu_Audio_Source and save to player settings.
   /********************************************************************************/
-  public void SetMainMenuVolume(float temp)
+  public void SetMainMenuVolume(float volume)
   {
-      audio_source.volume = temp;
-      PlayerPrefs.SetFloat("MainMenu_Volume",temp);
+      audio_source.volume = volume;
+      PlayerPrefs.SetFloat("MainMenu_Volume",volume);
   }
    /********************************************************************************/
 }
