@@ -152,11 +152,11 @@ public class MyMenu : MonoBehaviour
 	}
 
 	/// <summary>
-	/// t is a quality level index for Unity's quality settings.
+	/// level is a quality level index for Unity's quality settings.
 	/// </summary>
-	public void Quality(int t)
+	public void Quality(int level)
     {
-		QualitySettings.SetQualityLevel(t);
+		QualitySettings.SetQualityLevel(level);
     }
 
 	/// <summary>
@@ -173,9 +173,9 @@ public class MyMenu : MonoBehaviour
 		}
 	}
 
-	public void Rate(string str)
+	public void Rate(string url)
 	{
-		Application.OpenURL(str);
+		Application.OpenURL(url);
 	}
 
 	public void OnExit()
@@ -199,10 +199,10 @@ public class MyMenu : MonoBehaviour
 		Exit_dlg.SetActive(false);
 	}
 
-	public void OnGame(string str)
+	public void OnGame(string url)
 	{
 
-		Application.OpenURL(str);
+		Application.OpenURL(url);
 
 	}
 
