@@ -44,7 +44,7 @@ public class LevelSelection : MonoBehaviour
         // buttons would throw.
         for (int i = 0; i < unlockedLevels; i++)
         {
-            Levels.transform.GetChild(i).transform.GetChild(1).gameObject.SetActive(false);
+            Levels.transform.GetChild(i).GetChild(1).gameObject.SetActive(false);
         }
     }
 
@@ -58,15 +58,15 @@ public class LevelSelection : MonoBehaviour
         {
             selectedIndex = levelObjects.Length - 1;
 
-            levelObjects[0].gameObject.SetActive(false);
-            levelObjects[selectedIndex].gameObject.SetActive(true);
+            levelObjects[0].SetActive(false);
+            levelObjects[selectedIndex].SetActive(true);
         }
         else
         {
 
-            levelObjects[selectedIndex].gameObject.SetActive(false);
+            levelObjects[selectedIndex].SetActive(false);
             selectedIndex--;
-            levelObjects[selectedIndex].gameObject.SetActive(true);
+            levelObjects[selectedIndex].SetActive(true);
 
         }
     }
@@ -76,7 +76,7 @@ public class LevelSelection : MonoBehaviour
     /// </summary>
     public void OnLevelSelect(int no)
     {
-        if (!Levels.transform.GetChild(no - 1).transform.GetChild(1).gameObject.activeInHierarchy)
+        if (!Levels.transform.GetChild(no - 1).GetChild(1).gameObject.activeInHierarchy)
         {
             // lastno is 1-based, so it is turned into a child index before its highlight is
             // cleared; 0 already points at the first child.
@@ -135,13 +135,13 @@ public class LevelSelection : MonoBehaviour
         if (selectedIndex < levelObjects.Length - 1)
         {
             selectedIndex++;
-            levelObjects[selectedIndex-1].gameObject.SetActive(false);
-            levelObjects[selectedIndex].gameObject.SetActive(true);
+            levelObjects[selectedIndex-1].SetActive(false);
+            levelObjects[selectedIndex].SetActive(true);
         }
         else
         {
-            levelObjects[selectedIndex].gameObject.SetActive(false);
-            levelObjects[0].gameObject.SetActive(true);
+            levelObjects[selectedIndex].SetActive(false);
+            levelObjects[0].SetActive(true);
             selectedIndex =0;
         }
     }

@@ -107,7 +107,6 @@ namespace UnityEngine
 		internal bool kept, destroyed;
 		public bool activeSelf { get; private set; } = true;
 		public Transform transform { get; }
-		public GameObject gameObject => this;
 
 		public GameObject(string name)
 		{
